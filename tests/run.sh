@@ -11,7 +11,7 @@ expect() {
 	TMPDIR=$tmp PATH="$PWD/stubs:$PATH" dotnet "$app/RegisterDrivers.dll" >/dev/null
 	code=$?
 	log=$(cat "$tmp"/*)
-	if [[ $code = $2 && $(ls "$tmp") = \\RegisterDriver-*.log && $log == $3 ]]; then passed=$((passed + 1))
+	if [[ $code = $2 && $(ls "$tmp") = \\RegisterDriver-+([0-9_-]).log && $log == $3 ]]; then passed=$((passed + 1))
 	else failed=$((failed + 1)); echo "FAIL: $1 (exit $code): $log"
 	fi
 }
